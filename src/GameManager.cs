@@ -364,9 +364,7 @@ public class GameManager : MonoBehaviour {
 		int secs = (int)time; 
 		int seconds = secs%60;
 		int minutes = secs/60;
-		// minutes is never negative, so this rests on the seconds part alone; a run of 75 seconds
-		// gives 15 here, not 75.
-		if (minutes >= 0 && seconds > dieSecondsForNoInterstitial)
+		if (minutes > 0 || seconds > dieSecondsForNoInterstitial)
 		{
 			adsConditionalInterstitial = true;
 			timesDiedFast++;
@@ -475,12 +473,11 @@ public class GameManager : MonoBehaviour {
 		}
 		// With zero distance this divides by zero, giving infinity or NaN in the float.
 		float gatesPerKm = score / (distance/1000f);
-		// The cast applies before the multiply, so 3.7 gates per km is stored as 300.
-		lastGameGPKM = (int)gatesPerKm*100;
+		lastGameGPKM = (int)(gatesPerKm*100);
 		lastGameDistance = (int)distance;
 		lastGameScore = score;
 		gameOverScoreLabel.text = "<b>Score : " + score + "</b> <size=25>(Best: " + bestScoreEver + ")</size>";
-		gameOverBestLabel.text = "<b>Gates Per KM : " + (gatesPerKm/100f) + "</b> <size=25>(Best: " + (bestGPKMEver/100) + ")</size>";
+		gameOverBestLabel.text = "<b>Gates Per KM : " + (lastGameGPKM/100f) + "</b> <size=25>(Best: " + (bestGPKMEver/100) + ")</size>";
 		gameOverDistanceLabel.text = "<b>Distance : " + lastGameDistance + "</b> <size=25>(Best: "+ bestDistanceEver +")</size>";
 	}
 

@@ -164,6 +164,8 @@ public class GameTests {
 		Assert.Equal(2, PlayerPrefs.GetInt("best"));
 		Assert.Equal(2, PlayerPrefs.GetInt("stats_bestScoreEver"));
 		Assert.Equal(750, PlayerPrefs.GetInt("stats_lastGameDistance"));
+		Assert.Equal(266, PlayerPrefs.GetInt("stats_lastGameGPKM"));
+		Assert.Contains("Gates Per KM : 2.66<", manager.gameOverBestLabel.text);
 		Assert.Equal(4, PlayerPrefs.GetInt("stats_gamesPlayedTotal"));
 		Assert.Equal(1, PlayerPrefs.GetInt("stats_timesDied"));
 		Do("pause");
@@ -183,7 +185,7 @@ public class GameTests {
 			Do("wait 10", "crash", "wait 4");
 			Assert.Equal(0, shown);
 			Game(gamesPlayed: 2);
-			Do("wait 30", "crash", "wait 4");
+			Do("wait 75", "crash", "wait 4");
 			Assert.Equal(1, shown);
 		}
 		finally {
