@@ -125,6 +125,9 @@ public static class Program {
 		deathRecord.position = new Vector3(1300, 0, 0);
 		Add<Text>("Title", deathRecord);
 		Add<Text>("Text", deathRecord);
+		Transform stats = Add<Canvas>("StatsPanel", ui, false).transform;
+		foreach (string name in new[] { "PropsLeft", "PropsRight", "ValuesLeft", "ValuesRight" })
+			Add<Text>(name, stats);
 
 		GameObject car = Make("Car", null);
 		car.tag = "Player";

@@ -136,6 +136,12 @@ public class GameManager : MonoBehaviour {
 		thumbRight = MainCanvas.transform.Find("thumb_right").GetComponent<Image>();
 		tutorialPanel = MainCanvas.transform.Find("tutorialPanel").GetComponent<Canvas>();
 
+		StatsPanel = MainCanvas.transform.Find("StatsPanel").GetComponent<Canvas>();
+		statsPropsLeft = MainCanvas.transform.Find("StatsPanel/PropsLeft").GetComponent<Text>();
+		statsPropsRight = MainCanvas.transform.Find("StatsPanel/PropsRight").GetComponent<Text>();
+		statsValuesLeft = MainCanvas.transform.Find("StatsPanel/ValuesLeft").GetComponent<Text>();
+		statsValuesRight = MainCanvas.transform.Find("StatsPanel/ValuesRight").GetComponent<Text>();
+
 		ProgressSlider = MainCanvas.transform.Find("ProgressSlider").GetComponent<Slider>();
 		WorldGen = GameObject.FindObjectOfType<WorldGenerator>();
 		PlayerCar = GameObject.Find("Car");
@@ -271,6 +277,12 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void StatsPanelOpenButton() {
+		//KEPT STATS, ONE A LINE
+		InitPlayerStats();
+		statsPropsLeft.text = "Games Played\nDeaths\nBest Score\nLast Score";
+		statsValuesLeft.text = gamesPlayedTotal + "\n" + timesDied + "\n" + bestScoreEver + "\n" + lastGameScore;
+		statsPropsRight.text = "Best Distance\nLast Distance\nBest Gates Per KM\nLast Gates Per KM";
+		statsValuesRight.text = bestDistanceEver + "\n" + lastGameDistance + "\n" + (bestGPKMEver/100f) + "\n" + (lastGameGPKM/100f);
 		StatsPanel.transform.gameObject.SetActive(true);
 	}
 

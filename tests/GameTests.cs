@@ -168,6 +168,11 @@ public class GameTests {
 		Assert.Contains("Gates Per KM : 2.66<", manager.gameOverBestLabel.text);
 		Assert.Equal(4, PlayerPrefs.GetInt("stats_gamesPlayedTotal"));
 		Assert.Equal(1, PlayerPrefs.GetInt("stats_timesDied"));
+		Do("press StatsPanelOpenButton");
+		Assert.Equal("4\n1\n2\n2", TextOf("ValuesLeft"));
+		Assert.StartsWith("750\n750\n", TextOf("ValuesRight"));
+		Do("press StatsPanelCloseButton");
+		Assert.False(Shown("StatsPanel"));
 		Do("pause");
 		Assert.Contains("myLastScene=Game", File.ReadAllText(file));
 	}
