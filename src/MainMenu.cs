@@ -17,6 +17,7 @@ public class MainMenu : MonoBehaviour {
 	public Canvas exitPanel;
 
 	private readonly string FLURRY_API_KEY = "YOUR_FLURRY_API_KEY";
+	private readonly string REMOVE_ADS_PRODUCT = "Remove_Ads";
 
 	void Start () {
 
@@ -115,22 +116,31 @@ public class MainMenu : MonoBehaviour {
 
 	void OnEnable()
 	{
-
+		InAppPurchasing.PurchaseCompleted += PurchaseCompletedHandler;
+		InAppPurchasing.PurchaseFailed += PurchaseFailedHandler;
 	}
 
 	void OnDisable()
 	{
-
+		InAppPurchasing.PurchaseCompleted -= PurchaseCompletedHandler;
+		InAppPurchasing.PurchaseFailed -= PurchaseFailedHandler;
 	}
 
 	public void PurchaseRemoveAds() {
+		InAppPurchasing.Purchase(REMOVE_ADS_PRODUCT);
 	}
 
 	void PurchaseCompletedHandler(IAPProduct product)
 	{
+		if (product.Name == REMOVE_ADS_PRODUCT) {
+			Advertising.RemoveAds();
+			RemoveAdsButton.transform.gameObject.SetActive(false);
+			PlayerPrefs.SetInt("stats_iapRemoveAds", 1);
+		}
 	}
 
 	void PurchaseFailedHandler(IAPProduct product)
 	{
+		Debug.Log("Purchase of " + product.Name + " failed");
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the EasyMobile SDK (ads and in-app purchase). It shows no ad and takes no payment:
-// ads are always ready and end at once, and the ad removal is kept in PlayerPrefs.
+// ads are always ready and end at once, the ad removal is kept in PlayerPrefs, and a purchase fails
+// unless a test has set the store to answer paid.
 using System;
 using UnityEngine;
 
@@ -15,7 +16,9 @@ namespace EasyMobile {
 		public static readonly AdPlacement Default = new AdPlacement();
 	}
 
-	public class IAPProduct { }
+	public class IAPProduct {
+		public string Name { get; internal set; }
+	}
 
 	public static class RuntimeManager {
 		static bool initialized;
@@ -41,6 +44,11 @@ namespace EasyMobile {
 			return PlayerPrefs.GetInt("EasyMobile_AdRemoved") != 0;
 		}
 
+		public static void RemoveAds() {
+			PlayerPrefs.SetInt("EasyMobile_AdRemoved", 1);
+			PlayerPrefs.Save();
+		}
+
 		public static void ShowBannerAd(BannerAdPosition position) {
 			if (!IsAdRemoved())
 				Debug.Log("Banner ad at " + position);
@@ -61,6 +69,18 @@ namespace EasyMobile {
 
 		public static void ShowRewardedAd() {
 			(rewardedAdSkipped ? RewardedAdSkipped : RewardedAdCompleted)?.Invoke(RewardedAdNetwork.None, AdPlacement.Default);
+		}
+	}
+
+	public static class InAppPurchasing {
+		public static event Action<IAPProduct> PurchaseCompleted;
+		public static event Action<IAPProduct> PurchaseFailed;
+
+		//Only a test sets this
+		public static bool paid;
+
+		public static void Purchase(string productName) {
+			(paid ? PurchaseCompleted : PurchaseFailed)?.Invoke(new IAPProduct { Name = productName });
 		}
 	}
 }

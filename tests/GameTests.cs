@@ -13,6 +13,7 @@ public class GameTests {
 	static void Fresh() {
 		PlayerPrefs.path = Path.GetTempFileName();
 		Advertising.rewardedAdSkipped = false;
+		InAppPurchasing.paid = false;
 		AudioListener.volume = 1;
 	}
 
@@ -61,6 +62,21 @@ public class GameTests {
 		Assert.True(Shown("ExitGamePanel"));
 		Do("key escape", "wait 0.1");
 		Assert.False(Shown("ExitGamePanel"));
+	}
+
+	[Fact]
+	public void RemoveAdsIsBoughtOnlyWhenTheStoreAnswersPaid() {
+		Fresh();
+		Program.Start("Menu");
+		Do("press PurchaseRemoveAds");
+		Assert.True(Shown("RemoveAdsButton"));
+		Assert.False(Advertising.IsAdRemoved());
+		InAppPurchasing.paid = true;
+		Do("press PurchaseRemoveAds");
+		Assert.False(Shown("RemoveAdsButton"));
+		Assert.True(Advertising.IsAdRemoved());
+		Program.Start("Menu");
+		Assert.False(Shown("RemoveAdsButton"));
 	}
 
 	[Fact]
