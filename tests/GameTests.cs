@@ -121,6 +121,11 @@ public class GameTests {
 		Assert.Contains("Distance : 250<", TextOf("gameOverDistanceLabel"));
 		Assert.Null(GameObject.Find("Body").transform.parent);
 		Assert.All(Object.FindObjectsOfType<BasicMovement>(), m => Assert.Equal(0, m.movespeed + m.rotateSpeed));
+		Transform moving = GameObject.Find("Obstacle3").transform;
+		Vector3 stopped = moving.position;
+		Do("wait 1");
+		Assert.Equal(stopped, moving.position);
+		Assert.NotEqual(350, stopped.z);
 	}
 
 	[Fact]
