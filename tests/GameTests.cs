@@ -11,7 +11,9 @@ using Object = UnityEngine.Object;
 public class GameTests {
 
 	static void Fresh() {
-		PlayerPrefs.path = Path.GetTempFileName();
+		string file = Path.Combine(Path.GetTempPath(), "GameTests.PlayerPrefs.txt");
+		File.Delete(file);
+		PlayerPrefs.path = file;
 		Advertising.rewardedAdSkipped = false;
 		InAppPurchasing.paid = false;
 		AudioListener.volume = 1;
