@@ -154,8 +154,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		public void Rotate(Vector3 axis, float angle) {
 			angles += axis * angle;
 		}
