@@ -19,6 +19,11 @@ public class GameTests {
 		AudioListener.volume = 1;
 	}
 
+	static void Menu() {
+		Fresh();
+		Program.Start("Menu");
+	}
+
 	static GameManager Game(int gamesPlayed = 3, int timesDied = 0) {
 		Fresh();
 		PlayerPrefs.SetInt("stats_gamesPlayedTotal", gamesPlayed);
@@ -42,8 +47,7 @@ public class GameTests {
 
 	[Fact]
 	public void MenuStartsTheGameOnReturnButNotOnAClickOverUI() {
-		Fresh();
-		Program.Start("Menu");
+		Menu();
 		Do("click ui", "wait 1", "key return", "wait 0.5");
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 		Do("wait 0.2");
@@ -52,8 +56,7 @@ public class GameTests {
 
 	[Fact]
 	public void MenuKeepsTheMuteChoiceAndEscapeTogglesTheExitPanel() {
-		Fresh();
-		Program.Start("Menu");
+		Menu();
 		Do("press Mute");
 		Assert.Equal(0, AudioListener.volume);
 		AudioListener.volume = 1;
@@ -68,8 +71,7 @@ public class GameTests {
 
 	[Fact]
 	public void RemoveAdsIsBoughtOnlyWhenTheStoreAnswersPaid() {
-		Fresh();
-		Program.Start("Menu");
+		Menu();
 		Do("press PurchaseRemoveAds");
 		Assert.True(Shown("RemoveAdsButton"));
 		Assert.False(Advertising.IsAdRemoved());
@@ -83,8 +85,7 @@ public class GameTests {
 
 	[Fact]
 	public void MusicStaysOneObjectFromMenuToGameAndBack() {
-		Fresh();
-		Program.Start("Menu");
+		Menu();
 		Do("key return", "wait 1", "press BackToMenu", "wait 1");
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 		Assert.Single(Object.FindObjectsOfType<Music>());
