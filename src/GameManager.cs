@@ -615,14 +615,17 @@ public class GameManager : MonoBehaviour {
 	//CHAMADA DE CONTINUE NOVO JOGO
 	public void ContinueGame() {
 		ExtraLifePanel.transform.gameObject.SetActive(false);
-		// If no rewarded ad is ready the panel is closed without a reward, and the offer does not
-		// come back.
+		// If no rewarded ad is ready the offer counts as refused and the run ends.
 		bool dummyCheck = EasyMobile.Advertising.IsRewardedAdReady();
 
 		if (dummyCheck)
 		{
 			EasyMobile.Advertising.ShowRewardedAd();
 			adsViewedRV++;
+		}
+		else
+		{
+			ExtraLifeNo();
 		}
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the EasyMobile SDK (ads and in-app purchase). It shows no ad and takes no payment:
-// ads are always ready and end at once, the ad removal is kept in PlayerPrefs, and a purchase fails
-// unless a test has set the store to answer paid.
+// ads are ready unless a caller says not, and end at once; the ad removal is kept in PlayerPrefs,
+// and a purchase fails unless a test has set the store to answer paid.
 using System;
 using UnityEngine;
 
@@ -40,6 +40,9 @@ namespace EasyMobile {
 		//Set by a caller to have the next rewarded ads reported skipped
 		public static bool rewardedAdSkipped;
 
+		//Set by a caller to have no rewarded ad ready
+		public static bool rewardedAdReady = true;
+
 		public static bool IsAdRemoved() {
 			return PlayerPrefs.GetInt("EasyMobile_AdRemoved") != 0;
 		}
@@ -55,7 +58,7 @@ namespace EasyMobile {
 		}
 
 		public static bool IsRewardedAdReady() {
-			return true;
+			return rewardedAdReady;
 		}
 
 		public static bool IsInterstitialAdReady() {

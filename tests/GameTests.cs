@@ -15,6 +15,7 @@ public class GameTests {
 		File.Delete(file);
 		PlayerPrefs.path = file;
 		Advertising.rewardedAdSkipped = false;
+		Advertising.rewardedAdReady = true;
 		InAppPurchasing.paid = false;
 		AudioListener.volume = 1;
 	}
@@ -132,7 +133,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void ContinueAfterACompletedAdGoesOnOnceAndASkippedAdEndsTheRun() {
+	public void ContinueAfterACompletedAdGoesOnOnceAndASkippedOrMissingAdEndsTheRun() {
 		GameManager manager = Game();
 		Do("wait 10", "crash", "press ContinueGame", "wait 1");
 		Assert.Equal(5, GameObject.Find("Car").transform.position.y);
@@ -144,6 +145,11 @@ public class GameTests {
 		Advertising.rewardedAdSkipped = true;
 		Do("wait 10", "crash", "press ContinueGame", "wait 0.1");
 		Assert.True(Shown("GameOverPanel"));
+		Game();
+		Advertising.rewardedAdReady = false;
+		Do("wait 10", "crash", "press ContinueGame", "wait 0.1");
+		Assert.True(Shown("GameOverPanel"));
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
