@@ -489,7 +489,7 @@ public class GameManager : MonoBehaviour {
 		lastGameDistance = (int)distance;
 		lastGameScore = score;
 		gameOverScoreLabel.text = "<b>Score : " + score + "</b> <size=25>(Best: " + bestScoreEver + ")</size>";
-		gameOverBestLabel.text = "<b>Gates Per KM : " + (lastGameGPKM/100f) + "</b> <size=25>(Best: " + (bestGPKMEver/100) + ")</size>";
+		gameOverBestLabel.text = "<b>Gates Per KM : " + (lastGameGPKM/100f) + "</b> <size=25>(Best: " + (bestGPKMEver/100f) + ")</size>";
 		gameOverDistanceLabel.text = "<b>Distance : " + lastGameDistance + "</b> <size=25>(Best: "+ bestDistanceEver +")</size>";
 	}
 

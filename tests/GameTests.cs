@@ -205,6 +205,8 @@ public class GameTests {
 		Assert.False(Shown("StatsPanel"));
 		Do("pause");
 		Assert.Contains("myLastScene=Game", File.ReadAllText(file));
+		Do("press RestartGame", "wait 1", "crash", "wait 4");
+		Assert.Contains("(Best: 2.66)", TextOf("gameOverBestLabel"));
 	}
 
 	[Fact]
