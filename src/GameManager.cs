@@ -379,6 +379,9 @@ public class GameManager : MonoBehaviour {
 		if (minutes > 0 || seconds > dieSecondsForNoInterstitial)
 		{
 			adsConditionalInterstitial = true;
+		}
+		else
+		{
 			timesDiedFast++;
 			PlayerPrefs.SetInt("stats_timesDiedFast",timesDiedFast);
 		}
