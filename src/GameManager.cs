@@ -163,13 +163,13 @@ public class GameManager : MonoBehaviour {
 
 		//FLURRY EVENT COUNT LOG START GAME 
 		sceneName = SceneManager.GetActiveScene().name;
-		FlurrySDK.Flurry.EventRecordStatus status = Flurry.LogEvent("Game Start");
+		Flurry.LogEvent("Game Start");
 
 		IDictionary<string, string> gsParams = new Dictionary<string, string>();
 		gsParams.Add("gamesPlayedTotal", string.Empty + gamesPlayedTotal);
 		gsParams.Add("lastGameScore", string.Empty + lastGameScore);
 		gsParams.Add("lastGameDistance", string.Empty + lastGameDistance);
-		status = Flurry.LogEvent("Game Start", gsParams, true);
+		Flurry.LogEvent("Game Start", gsParams, true);
 		Flurry.EndTimedEvent("Game Start Params Timed");
 	}
 

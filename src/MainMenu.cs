@@ -43,7 +43,7 @@ public class MainMenu : MonoBehaviour {
 		Flurry.SetReportLocation(true);
 
 		//FLURRY CUSTOM EVENT 'MENU START'
-		FlurrySDK.Flurry.EventRecordStatus status = Flurry.LogEvent("Menu Start");
+		Flurry.LogEvent("Menu Start");
 
 		//EASY MOBILE
 		if(Advertising.IsAdRemoved()) {

@@ -12,8 +12,6 @@ namespace FlurrySDK {
 
 		public enum Gender { MALE }
 
-		public enum EventRecordStatus { FlurryEventRecorded }
-
 		public class Builder {
 			public Builder WithCrashReporting(bool enabled) { return this; }
 			public Builder WithLogEnabled(bool enabled) { return this; }
@@ -33,14 +31,12 @@ namespace FlurrySDK {
 
 		public static void SetReportLocation(bool reportLocation) { }
 
-		public static EventRecordStatus LogEvent(string eventId) {
+		public static void LogEvent(string eventId) {
 			Debug.Log("Flurry event: " + eventId);
-			return EventRecordStatus.FlurryEventRecorded;
 		}
 
-		public static EventRecordStatus LogEvent(string eventId, IDictionary<string, string> parameters, bool timed) {
+		public static void LogEvent(string eventId, IDictionary<string, string> parameters, bool timed) {
 			Debug.Log("Flurry event: " + eventId + " " + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)));
-			return EventRecordStatus.FlurryEventRecorded;
 		}
 
 		public static void EndTimedEvent(string eventId) {
