@@ -158,8 +158,8 @@ public class GameManager : MonoBehaviour {
 		startTime = Time.realtimeSinceStartup + 6;
 
 		//TEST FOR AVAILABLE ADS FIRST
-		bool dummyRewardedCheck = EasyMobile.Advertising.IsRewardedAdReady();
-		bool dummyInterstitialCheck = EasyMobile.Advertising.IsInterstitialAdReady();
+		EasyMobile.Advertising.IsRewardedAdReady();
+		EasyMobile.Advertising.IsInterstitialAdReady();
 
 		//FLURRY EVENT COUNT LOG START GAME 
 		sceneName = SceneManager.GetActiveScene().name;
@@ -409,8 +409,7 @@ public class GameManager : MonoBehaviour {
 				timesDiedFast = 0;
 			}
 
-			bool dummyCheck = EasyMobile.Advertising.IsInterstitialAdReady();
-			if(dummyCheck) {				
+			if(EasyMobile.Advertising.IsInterstitialAdReady()) {				
 				EasyMobile.Advertising.ShowInterstitialAd();
 				adsViewedInterstitial++;
 			}
@@ -619,9 +618,7 @@ public class GameManager : MonoBehaviour {
 	public void ContinueGame() {
 		ExtraLifePanel.transform.gameObject.SetActive(false);
 		// If no rewarded ad is ready the offer counts as refused and the run ends.
-		bool dummyCheck = EasyMobile.Advertising.IsRewardedAdReady();
-
-		if (dummyCheck)
+		if (EasyMobile.Advertising.IsRewardedAdReady())
 		{
 			EasyMobile.Advertising.ShowRewardedAd();
 			adsViewedRV++;
