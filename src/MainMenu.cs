@@ -83,7 +83,7 @@ public class MainMenu : MonoBehaviour {
 		AudioListener.volume = AudioListener.volume == 0 ? 1 : 0;
 		muteButtonLine.SetActive (AudioListener.volume == 0);
 		// Stores 1 when muted, matching the inversion read in Start.
-		PlayerPrefs.SetInt("Audio", (int)AudioListener.volume == 0 ? 1 : 0);
+		PlayerPrefs.SetInt("Audio", AudioListener.volume == 0 ? 1 : 0);
 	}
 
 	//Scene Manager
